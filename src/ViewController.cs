@@ -8,10 +8,8 @@ using System.Collections.Generic;
 using Aspose.Words;
 using Aspose.Words.Drawing;
 using System.Collections;
-using Aspose.Words.Replacing;
 using Aspose.Email;
 using Aspose.Email.Mapi;
-using Aspose.Words.Fonts;
 using System.Drawing;
 using System.ComponentModel;
  

@@ -1,0 +1,40 @@
+using System;
+using AppKit;
+using Foundation;
+
+namespace MacMBoxExport
+{
+    // Tab 2 outline: the root node is its one top row, each node's children below it
+    public class Tab2TableDataSource : NSOutlineViewDataSource
+    {
+        public Node Root;
+
+        public Tab2TableDataSource(Node root)
+        {
+            Root = root;
+        }
+
+        public override nint GetChildrenCount(NSOutlineView outlineView, NSObject item)
+        {
+            if (item == null)
+            {
+                return 1;
+            }
+            return ((Node)item).NodeList.Count;
+        }
+
+        public override NSObject GetChild(NSOutlineView outlineView, nint childIndex, NSObject item)
+        {
+            if (item == null)
+            {
+                return Root;
+            }
+            return ((Node)item).NodeList[(int)childIndex];
+        }
+
+        public override bool ItemExpandable(NSOutlineView outlineView, NSObject item)
+        {
+            return ((Node)item).HasChildren;
+        }
+    }
+}
