@@ -97,6 +97,19 @@ namespace MacMBoxExport.Tests
             return strPath;
         }
 
+        // From Tab 2: Next, the format, the destination, Export; waits for the end, answers the alerts, and returns the dated folder
+        public string Export(string strFormat, string strDestination)
+        {
+            strDestination = Path.GetFullPath(strDestination);
+            Directory.CreateDirectory(strDestination);
+            Run("click Next");
+            Run("choose PopupExportType " + strFormat);
+            Run("click Browse", strDestination, "");
+            Run("click Export");
+            WaitFor("StopButton: (Show Report)", "Cancel", "");
+            return Directory.GetDirectories(strDestination).Single();
+        }
+
         // Adds the entries on Tab 1, scans them and waits for the tree on Tab 2
         public void Scan(string[] files, string[] folders)
         {
