@@ -47,7 +47,8 @@ namespace AppKit
 			} catch (Exception e) {
 				Console.WriteLine ("error: " + (e.InnerException ?? e).Message);
 			}
-			while (Queue.TryDequeue (out Action action))
+			// Only the work queued so far: what background threads queue meanwhile waits for the next line.
+			for (int count = Queue.Count; count > 0 && Queue.TryDequeue (out Action action); count--)
 				action ();
 			return Screen ();
 		}

@@ -151,6 +151,9 @@ namespace MacMBoxExport.Tests
             Assert.Equal(5, strLog.Split(new[] { "File Converted : Yes" }, StringSplitOptions.None).Length - 1);
             Assert.Contains("Destination Path :" + strFolder, strLog);
             Assert.Contains("Conversion completed successfully", strLog);
+            session.Run("click Back");
+            Assert.Equal("TabView: tab 3 Options", session.Line("TabView"));
+            Assert.Equal("NextButton: (Export)", session.Line("NextButton"));
         }
 
         [Fact]

@@ -94,15 +94,16 @@ namespace MacMBoxExport.Tests
         public void StopDuringAScanAbortsIt()
         {
             var session = new ProgramSession();
-            for (int i = 0; i < 12000; i++)
+            for (int i = 0; i < 5000; i++)
             {
-                File.WriteAllText(session.Input + "/f" + i + ".odt", "x");
+                Directory.CreateDirectory(session.Input + "/d" + i);
+                File.WriteAllText(session.Input + "/d" + i + "/f.odt", "x");
             }
             session.Run("click Tab1AddFolder", session.Input, "");
             session.Run("click Next");
             session.Run("click Tab2StopButton", "Ok");
             session.WaitFor("File(s) scanning is aborted");
-            Assert.True(session.Screen.Split('\n').Length < 12000);
+            Assert.True(session.Screen.Split('\n').Length < 5000);
         }
 
         [Fact]
