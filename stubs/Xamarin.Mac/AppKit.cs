@@ -17,8 +17,7 @@ namespace AppKit
 
 	public class NSImage : NSObject
 	{
-		public NSImageName Name { get; private set; }
-		public static NSImage ImageNamed (NSImageName name) => new NSImage { Name = name };
+		public static NSImage ImageNamed (NSImageName name) => new NSImage ();
 	}
 
 	public class NSView : NSObject
@@ -135,7 +134,6 @@ namespace AppKit
 		public NSTableViewDataSource DataSource { get; set; }
 		public NSTableViewDelegate Delegate { get; set; }
 		public NSIndexSet SelectedRows { get; internal set; } = new NSIndexSet (new int [0]);
-		public NSTableColumn [] TableColumns () => Columns.ToArray ();
 		// Rows are drawn from the data source each time the window is printed.
 		public void ReloadData () { }
 		public void ScrollRowToVisible (nint row) { }
@@ -183,8 +181,6 @@ namespace AppKit
 		public virtual void ViewWillDisappear () { }
 		public virtual void PrepareForSegue (NSStoryboardSegue segue, NSObject sender) { }
 
-		public void PresentViewControllerAsModalWindow (NSViewController controller) => NSApplication.Show (controller, "");
-		public void DismissViewController (NSViewController controller) => NSApplication.Dismiss (controller);
 		public void DismissController (NSObject sender) => NSApplication.Dismiss (this);
 	}
 
