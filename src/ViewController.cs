@@ -2459,12 +2459,13 @@ namespace MacMBoxExport
                                     string strExp1 = string.Format ("{0} exception caught", x);
                                     Log.WriteErrorLog(" " + strExp1 + " in VC.Thread12");
                                 }
-                                if(Directory.Exists(strDestFilePath1))
+                                // Directory.Delete without recursion removes only an empty
+                                // folder, so the per-file folder made for the PST run, and each
+                                // folder above it that the run left empty, are removed only
+                                // after their temporary files are gone.
+                                for (string strDir = strDestFilePath1; Directory.Exists(strDir) && strDir.Length > strTempDesPath.Length && Directory.GetFileSystemEntries(strDir).Length == 0; strDir = Path.GetDirectoryName(strDir))
                                 {
-                                    // Directory.Delete without recursion removes only an empty
-                                    // folder, so the per-file folder made for the PST run is
-                                    // removed only after its temporary files are gone.
-                                    Directory.Delete(strDestFilePath1); 
+                                    Directory.Delete(strDir); 
                                 }
 
                             }

@@ -67,7 +67,7 @@ namespace MacMBoxExport.Tests
             session.Run("click Export");
             session.WaitFor("StopButton: (Show Report)", "Cancel", "");
             string strPst = Directory.GetFiles(strOut, "*_1.pst", SearchOption.AllDirectories).Single();
-            Assert.Equal(new[] { strPst.Replace("_1.pst", ".pst"), strPst }, Directory.GetFiles(Path.GetDirectoryName(strPst), "*", SearchOption.AllDirectories).OrderBy(x => x.Length));
+            Assert.Equal(new[] { strPst.Replace("_1.pst", ".pst"), strPst }, Directory.GetFileSystemEntries(Path.GetDirectoryName(strPst), "*", SearchOption.AllDirectories).OrderBy(x => x.Length));
             Assert.Contains("Yes | Complete", session.Screen);
 
             using (var root = RootStorage.OpenRead(strPst))
