@@ -163,9 +163,11 @@ namespace AppKit
 		static NSView RowView (NSTableView table, int row)
 		{
 			if (table is NSOutlineView outline)
-				return outline.Delegate.GetView (outline, outline.Columns.FirstOrDefault (), OutlineRows (outline) [row].Item1);
+				return OutlineView (outline, OutlineRows (outline) [row].Item1);
 			return table.Delegate.GetViewForItem (table, table.Columns.FirstOrDefault (), row);
 		}
+
+		static NSView OutlineView (NSOutlineView outline, NSObject item) => outline.Delegate.GetView (outline, outline.Columns.FirstOrDefault (), item);
 
 		static List<(NSObject, int)> OutlineRows (NSOutlineView outline)
 		{
@@ -220,7 +222,7 @@ namespace AppKit
 						sb.AppendLine (indent + name + ":" + mark);
 						var rows = OutlineRows (outline);
 						for (int i = 0; i < rows.Count; i++)
-							sb.AppendLine (indent + "  " + i + " " + new string (' ', rows [i].Item2 * 2) + Text (RowView (outline, i)));
+							sb.AppendLine (indent + "  " + i + " " + new string (' ', rows [i].Item2 * 2) + Text (OutlineView (outline, rows [i].Item1)));
 					} else if (view is NSTableView table) {
 						sb.AppendLine (indent + name + ":" + mark);
 						nint count = table.DataSource?.GetRowCount (table) ?? 0;
