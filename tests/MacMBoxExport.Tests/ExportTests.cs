@@ -15,16 +15,6 @@ namespace MacMBoxExport.Tests
     {
         private const string Watermark = "www.trial-watermark.example";
 
-        // A folder tree of two documents, scanned, ready on Tab 2
-        private static ProgramSession ScanTwoDocuments()
-        {
-            var session = new ProgramSession();
-            session.MakeOdt("docs/first.odt", "Alpha paragraph", "Second line");
-            session.MakeOdt("docs/sub/second.ott", "Beta paragraph");
-            session.Scan(new string[0], new[] { session.Input + "/docs" });
-            return session;
-        }
-
         private static string PdfText(string strPath)
         {
             var pdftotext = Process.Start(new ProcessStartInfo("pdftotext", "-raw \"" + strPath + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
@@ -50,7 +40,7 @@ namespace MacMBoxExport.Tests
         [InlineData("EMF", true)]
         public void TextFormatsHoldTheTextAndTheTrialWatermark(string strFormat, bool bWatermark)
         {
-            var session = ScanTwoDocuments();
+            var session = ProgramSession.ScanTwoDocuments();
             string strFolder = session.Export(strFormat, session.Input + "/../out");
             Func<string, string> read = x => strFormat == "MHT" ? MimeKit.MimeMessage.Load(x).HtmlBody : File.ReadAllText(x, strFormat == "EMF" ? Encoding.Unicode : Encoding.UTF8);
             string strExt = "." + strFormat.ToLower();
@@ -71,7 +61,7 @@ namespace MacMBoxExport.Tests
         [InlineData("OXPS")]
         public void PackageFormatsHoldTheTextAndTheTrialWatermark(string strFormat)
         {
-            var session = ScanTwoDocuments();
+            var session = ProgramSession.ScanTwoDocuments();
             string strFile = session.Export(strFormat, session.Input + "/../out") + "/docs/first." + strFormat.ToLower();
             string strText;
             if (strFormat == "DOCX")
@@ -100,7 +90,7 @@ namespace MacMBoxExport.Tests
         [Fact]
         public void PdfHoldsTheTextAndTheTrialWatermark()
         {
-            var session = ScanTwoDocuments();
+            var session = ProgramSession.ScanTwoDocuments();
             string strText = PdfText(session.Export("PDF", session.Input + "/../out") + "/docs/first.pdf");
             Assert.Contains("Alpha paragraph", strText);
             Assert.Contains("Second line", strText);
@@ -115,7 +105,7 @@ namespace MacMBoxExport.Tests
         [InlineData("TIFF")]
         public void ImageFormatsDrawThePage(string strFormat)
         {
-            var session = ScanTwoDocuments();
+            var session = ProgramSession.ScanTwoDocuments();
             string strFile = session.Export(strFormat, session.Input + "/../out") + "/docs/first." + strFormat.ToLower();
             using (var image = new Bitmap(strFile))
             {
@@ -170,11 +160,7 @@ namespace MacMBoxExport.Tests
                 Directory.CreateDirectory(strOut + "/" + time.GetDateTimeFormats()[15] + "/docs");
                 File.WriteAllText(strOut + "/" + time.GetDateTimeFormats()[15] + "/docs/a.txt", "old");
             }
-            session.Run("click Next");
-            session.Run("choose PopupExportType TXT");
-            session.Run("click Browse", strOut, "");
-            session.Run("click Export");
-            session.WaitFor("StopButton: (Show Report)", "Cancel", "");
+            session.ExportTo("TXT", strOut);
             string strFolder = Directory.GetDirectories(strOut).Single(x => File.Exists(x + "/docs/a_1.txt"));
             Assert.Equal("old", File.ReadAllText(strFolder + "/docs/a.txt"));
             Assert.Contains("New text", File.ReadAllText(strFolder + "/docs/a_1.txt"));

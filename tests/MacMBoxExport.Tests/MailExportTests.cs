@@ -10,21 +10,12 @@ namespace MacMBoxExport.Tests
     // Tab 3 Export to Tab 4 in the trial edition for PST, MSG and EML, reading the outputs back with the served readers
     public class MailExportTests
     {
-        private static ProgramSession ScanTwoDocuments()
-        {
-            var session = new ProgramSession();
-            session.MakeOdt("docs/first.odt", "Alpha paragraph");
-            session.MakeOdt("docs/sub/second.odt", "Beta paragraph");
-            session.Scan(new string[0], new[] { session.Input + "/docs" });
-            return session;
-        }
-
         [Theory]
         [InlineData("MSG")]
         [InlineData("EML")]
         public void MailItemsHoldTheNameTextAndTrialSender(string strFormat)
         {
-            var session = ScanTwoDocuments();
+            var session = ProgramSession.ScanTwoDocuments();
             string strFolder = session.Export(strFormat, session.Input + "/../out");
             foreach (var (strFile, strText) in new[] { ("docs/first", "Alpha paragraph"), ("docs/sub/second", "Beta paragraph") })
             {
@@ -47,14 +38,14 @@ namespace MacMBoxExport.Tests
                 }
             }
             Assert.Equal(2, Directory.GetFiles(strFolder, "*", SearchOption.AllDirectories).Length);
-            Assert.Contains("1  " + session.Input + "/docs/sub/second.odt | Yes | Complete", session.Screen);
+            Assert.Contains("1  " + session.Input + "/docs/sub/second.ott | Yes | Complete", session.Screen);
             Assert.Contains("Saving Type : " + strFormat, File.ReadAllText(session.Desktop + "/TalsaTix/" + Constants.PRODUCTNAMEDIR + "/SavingLog.txt"));
         }
 
         [Fact]
         public void PstHoldsTheFolderPathsAndOneMessageAFileUnderANewName()
         {
-            var session = ScanTwoDocuments();
+            var session = ProgramSession.ScanTwoDocuments();
             string strOut = Path.GetFullPath(session.Input + "/../out");
             foreach (DateTime time in new[] { DateTime.Now, DateTime.Now.AddMinutes(1) })
             {
@@ -62,10 +53,7 @@ namespace MacMBoxExport.Tests
                 Directory.CreateDirectory(strOut + "/" + strDate);
                 File.WriteAllText(strOut + "/" + strDate + "/TalsaTix_" + strDate + ".pst", "old");
             }
-            session.Run("click Next");
-            session.Run("click Browse", strOut, "");
-            session.Run("click Export");
-            session.WaitFor("StopButton: (Show Report)", "Cancel", "");
+            session.ExportTo("PST", strOut);
             string strPst = Directory.GetFiles(strOut, "*_1.pst", SearchOption.AllDirectories).Single();
             Assert.Equal(new[] { strPst.Replace("_1.pst", ".pst"), strPst }, Directory.GetFileSystemEntries(Path.GetDirectoryName(strPst), "*", SearchOption.AllDirectories).OrderBy(x => x.Length));
             Assert.Contains("Yes | Complete", session.Screen);

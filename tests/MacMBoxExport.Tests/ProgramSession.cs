@@ -97,17 +97,33 @@ namespace MacMBoxExport.Tests
             return strPath;
         }
 
-        // From Tab 2: Next, the format, the destination, Export; waits for the end, answers the alerts, and returns the dated folder
-        public string Export(string strFormat, string strDestination)
+        // From Tab 2: Next, the format, the destination, Export; waits for the end and answers the alerts
+        public void ExportTo(string strFormat, string strDestination)
         {
-            strDestination = Path.GetFullPath(strDestination);
-            Directory.CreateDirectory(strDestination);
             Run("click Next");
             Run("choose PopupExportType " + strFormat);
             Run("click Browse", strDestination, "");
             Run("click Export");
             WaitFor("StopButton: (Show Report)", "Cancel", "");
+        }
+
+        // Exports into a new destination folder and returns the dated folder made in it
+        public string Export(string strFormat, string strDestination)
+        {
+            strDestination = Path.GetFullPath(strDestination);
+            Directory.CreateDirectory(strDestination);
+            ExportTo(strFormat, strDestination);
             return Directory.GetDirectories(strDestination).Single();
+        }
+
+        // A session with a folder tree of two documents, scanned, ready on Tab 2
+        public static ProgramSession ScanTwoDocuments()
+        {
+            var session = new ProgramSession();
+            session.MakeOdt("docs/first.odt", "Alpha paragraph", "Second line");
+            session.MakeOdt("docs/sub/second.ott", "Beta paragraph");
+            session.Scan(new string[0], new[] { session.Input + "/docs" });
+            return session;
         }
 
         // Adds the entries on Tab 1, scans them and waits for the tree on Tab 2
