@@ -3390,9 +3390,6 @@ namespace MacMBoxExport
 
                 } 
                 BeginInvokeOnMainThread(delegate { UpdateExportStatus(); });
-                // Completion UI is queued after the final status refresh, so the table is updated
-                // before the dialog appears.
-                BeginInvokeOnMainThread(delegate { OnExportComplete(); });
                 
                  // The log records the last run folder assigned, which may be the fallback parent
                  // when the dated folder could not be created.
@@ -3409,6 +3406,9 @@ namespace MacMBoxExport
                 }
                 Log.WriteLog("\n");
                 Log.WriteLog("----------------------------------------------");
+                // Completion UI is queued after the final status refresh, so the table is updated
+                // before the dialog appears, and after the log, which Show Report opens, is written.
+                BeginInvokeOnMainThread(delegate { OnExportComplete(); });
 
             }
                 catch(Exception x){
