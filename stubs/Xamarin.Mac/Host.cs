@@ -37,20 +37,27 @@ namespace AppKit
 			Console.Write (Command ("close"));
 		}
 
-		// Runs one command line on the front window, then the queued main-thread work, and returns the screen.
+		// Runs the main-thread work queued so far, the command line on the front window, then the work
+		// queued meanwhile, and returns the screen.
 		public static string Command (string line)
 		{
 			if (windows.Count == 0)
 				NSStoryboard.FromName ("Main").ShowInitialWindow ();
+			RunQueued ();
 			try {
 				Execute (line.Trim ());
 			} catch (Exception e) {
 				Console.WriteLine ("error: " + (e.InnerException ?? e).Message);
 			}
-			// Only the work queued so far: what background threads queue meanwhile waits for the next line.
+			RunQueued ();
+			return Screen ();
+		}
+
+		// Only the work queued so far: what background threads queue while it runs waits for the next drain.
+		static void RunQueued ()
+		{
 			for (int count = Queue.Count; count > 0 && Queue.TryDequeue (out Action action); count--)
 				action ();
-			return Screen ();
 		}
 
 		internal static void Show (NSViewController controller, string title)

@@ -172,7 +172,8 @@ namespace MacMBoxExport.Tests
         public void StopAbortsAfterTheCurrentFileAndCloseIsRefusedMeanwhile()
         {
             var session = new ProgramSession();
-            string[] paragraphs = Enumerable.Range(0, 4000).Select(x => "Paragraph number " + x).ToArray();
+            // Big enough that one file takes far longer than the Stop click
+            string[] paragraphs = Enumerable.Range(0, 40000).Select(x => "Paragraph number " + x).ToArray();
             for (int i = 1; i <= 5; i++)
             {
                 session.MakeOdt("docs/f" + i + ".odt", paragraphs);
@@ -180,8 +181,10 @@ namespace MacMBoxExport.Tests
             session.Scan(new string[0], new[] { session.Input + "/docs" });
             session.Run("click Next");
             session.Run("choose PopupExportType PDF");
-            session.Run("click Browse", session.Input + "/..", "");
+            string strOut = Directory.CreateDirectory(session.Input + "/../out").FullName;
+            session.Run("click Browse", strOut, "");
             session.Run("click Export");
+            session.WaitFor("| in progress");
             session.Run("close");
             Assert.Contains("close refused", session.Output);
             session.Run("click StopButton", "Ok");
@@ -189,6 +192,7 @@ namespace MacMBoxExport.Tests
             Assert.Contains("ODT file conversion aborted", session.Output);
             Assert.Contains("| aborted", session.Screen);
             Assert.DoesNotContain("4  ", session.Screen);
+            Assert.True(Directory.GetFiles(Directory.GetDirectories(strOut).Single() + "/docs").Length < 5);
             Assert.Contains("Conversion aborted.", File.ReadAllText(session.Desktop + "/TalsaTix/" + Constants.PRODUCTNAMEDIR + "/SavingLog.txt"));
         }
     }
