@@ -179,11 +179,8 @@ namespace MacMBoxExport.Tests
                 session.MakeOdt("docs/f" + i + ".odt", paragraphs);
             }
             session.Scan(new string[0], new[] { session.Input + "/docs" });
-            session.Run("click Next");
-            session.Run("choose PopupExportType PDF");
             string strOut = Directory.CreateDirectory(session.Input + "/../out").FullName;
-            session.Run("click Browse", strOut, "");
-            session.Run("click Export");
+            session.StartExport("PDF", strOut);
             session.WaitFor("| in progress");
             session.Run("close");
             Assert.Contains("close refused", session.Output);

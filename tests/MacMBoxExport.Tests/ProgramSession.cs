@@ -97,13 +97,19 @@ namespace MacMBoxExport.Tests
             return strPath;
         }
 
-        // From Tab 2: Next, the format, the destination, Export; waits for the end and answers the alerts
-        public void ExportTo(string strFormat, string strDestination)
+        // From Tab 2: Next, the format, the destination, Export
+        public void StartExport(string strFormat, string strDestination)
         {
             Run("click Next");
             Run("choose PopupExportType " + strFormat);
             Run("click Browse", strDestination, "");
             Run("click Export");
+        }
+
+        // Starts the export, waits for the end and answers the alerts
+        public void ExportTo(string strFormat, string strDestination)
+        {
+            StartExport(strFormat, strDestination);
             WaitFor("StopButton: (Show Report)", "Cancel", "");
         }
 
