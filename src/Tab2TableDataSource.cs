@@ -20,7 +20,8 @@ namespace MacMBoxExport
             {
                 return 1;
             }
-            return ((Node)item).NodeList.Count;
+            //The scan adds to the tree on its own thread under this lock
+            lock (Root) return ((Node)item).NodeList.Count;
         }
 
         public override NSObject GetChild(NSOutlineView outlineView, nint childIndex, NSObject item)
@@ -29,7 +30,7 @@ namespace MacMBoxExport
             {
                 return Root;
             }
-            return ((Node)item).NodeList[(int)childIndex];
+            lock (Root) return ((Node)item).NodeList[(int)childIndex];
         }
 
         public override bool ItemExpandable(NSOutlineView outlineView, NSObject item)

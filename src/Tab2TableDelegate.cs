@@ -25,10 +25,14 @@ namespace MacMBoxExport
             {
                 try
                 {
-                    SetState(node, checkBox.State == NSCellStateValue.Off ? (int)TreeViewItemState.Off : (int)TreeViewItemState.On);
-                    for (Node parent = node.Parent; parent != null; parent = parent.Parent)
+                    //The scan adds to the tree on its own thread under a lock on the root
+                    lock (DataSource.Root)
                     {
-                        parent.State = GetFolderState(parent);
+                        SetState(node, checkBox.State == NSCellStateValue.Off ? (int)TreeViewItemState.Off : (int)TreeViewItemState.On);
+                        for (Node parent = node.Parent; parent != null; parent = parent.Parent)
+                        {
+                            parent.State = GetFolderState(parent);
+                        }
                     }
                     outlineView.ReloadData();
                 }

@@ -744,8 +744,9 @@ namespace MacMBoxExport
         public int FillDataforTab2()
         {
             try{
-                //Disposing node tree since function may be called again
-                nodeTree.NodeList.Clear();
+                //Disposing node tree since function may be called again. The tree's lists are
+                //changed under a lock on nodeTree, which the main thread takes to read them.
+                lock (nodeTree) nodeTree.NodeList.Clear();
 
                 // The root is set to checked again on every rescan, whatever the user unchecked
                 // before.
@@ -806,7 +807,7 @@ namespace MacMBoxExport
                         }
                         n.Parent = nodeTree;
                         n.State = (int)TreeViewItemState.On;
-                        nodeTree.NodeList.Add(n);
+                        lock (nodeTree) nodeTree.NodeList.Add(n);
                         nChildCounter = nParentID;
                         nParentID++;
 
@@ -848,9 +849,9 @@ namespace MacMBoxExport
                                     continue;
                                 }
 
-                                Node Ind_Node = nodeTree;
+                                Node Ind_Node = rootDirNode;
 
-                                // Searching if folder exists in current Node Structure
+                                // Searching if folder exists below the selected folder
                                 
                                 int foundLevel = 0;
                                 int found = FindNode(ref Ind_Node, strdir, a, ref foundLevel);
@@ -870,6 +871,7 @@ namespace MacMBoxExport
                                     //Resetting the Child Counter to the counter of the selected directory
                                     nChildCounter = nParentChildCounter;
                                     n = Ind_Node;
+                                    currUserNode = n;
 
                                     //Populating the missing levels below the found folder
                                     for (int i = foundLevel ; i < subdirtree.Length-1; i++)
@@ -893,7 +895,7 @@ namespace MacMBoxExport
 
                                         currUserNode.State = (int)TreeViewItemState.On;
                                         currUserNode.Parent = n;
-                                        n.NodeList.Add(currUserNode);
+                                        lock (nodeTree) n.NodeList.Add(currUserNode);
 
                                         nChildCounter = nParentID;
                                         nParentID++;
@@ -905,6 +907,7 @@ namespace MacMBoxExport
                                     //Resetting the Child Counter to the counter of the selected directory
                                     nChildCounter = nParentChildCounter;
                                     n = rootDirNode;
+                                    currUserNode = n;
 
                                     foreach (var subdirInfo in subdirtree)
                                     {
@@ -932,7 +935,7 @@ namespace MacMBoxExport
 
                                         currUserNode.State = (int)TreeViewItemState.On;
                                         currUserNode.Parent = n;
-                                        n.NodeList.Add(currUserNode);
+                                        lock (nodeTree) n.NodeList.Add(currUserNode);
                                         nChildCounter = nParentID;
                                         nParentID++;
                                         n = currUserNode;
@@ -972,11 +975,10 @@ namespace MacMBoxExport
                                 if (secondIndex != -1)
                                 {
                                     TestStr1 = strTemp2.Substring(0, secondIndex);
-                                    // The last occurrence of the folder name inside the parent
-                                    // path is used, so a subfolder with the same name as the
-                                    // selected folder moves the start point down to that
-                                    // subfolder.
-                                    secondIndex = TestStr1.LastIndexOf(strTemp1, StringComparison.Ordinal);
+                                    // The selected folder's name starts right after the last
+                                    // slash of the selected path, whatever the deeper folders
+                                    // are named.
+                                    secondIndex = firstIndex + 1;
                                     TestStr1 = TestStr1.Substring(secondIndex);
                                 }
 
@@ -1000,7 +1002,7 @@ namespace MacMBoxExport
                                 iTotFilesSelected++;
                                 n3.State = (int)TreeViewItemState.On;
                                 n3.Parent = currUserNode;
-                                currUserNode.NodeList.Add(n3);
+                                lock (nodeTree) currUserNode.NodeList.Add(n3);
 
                                 // Refreshes after every added file so the tree grows visibly while
                                 // scanning.
@@ -1069,7 +1071,7 @@ namespace MacMBoxExport
                         }
                         n3.State = (int)TreeViewItemState.On;
                         n3.Parent = nodeTree;
-                        nodeTree.NodeList.Add(n3);
+                        lock (nodeTree) nodeTree.NodeList.Add(n3);
                         // Only single-file entries add to TotFolderCountList.
                         TotFolderCountList.Add(iTotFoldersCountInOST);
 
@@ -1247,7 +1249,7 @@ namespace MacMBoxExport
                 // Only the root and its direct children are expanded. Deeper folders stay
                 // collapsed.
                 if (nodeTree.HasChildren) {
-                   {
+                   lock (nodeTree) {
                         foreach (var node1 in nodeTree.leaf)
                         {
                             Tab2OutlineView.ExpandItem(node1, false);
@@ -1298,7 +1300,7 @@ namespace MacMBoxExport
         /*******************************************************
      *  Function Name -  FindNode
      * 
-     *  Parameters    - node      : Tree Node
+     *  Parameters    - node      : Node of the selected folder
      *                  root      : Root of tree
      *                  folder    : Path of the file
      *                  foundLevel: Number of sub-dir levels found 
@@ -1325,10 +1327,10 @@ namespace MacMBoxExport
                 for (i = 0; i < subdirtree.Length -1 ; i++)
                 {
                     iStrCmp = 0;
-                    // Each level searches from the node found for the previous level, so the path
-                    // is matched level by level. A level with no match ends the walk, and
-                    // foundLevel keeps the depth reached.
-                    node = searchFolder(node, subdirtree[i], ref iStrCmp);
+                    // Each level looks among the children of the node found for the previous
+                    // level, so the path is matched level by level. A level with no match ends the
+                    // walk, and foundLevel keeps the depth reached.
+                    node = node.leaf.Find(x => x.Name == subdirtree[i]);
                     if (node == null)
                     {
                         iStrCmp = 0;
@@ -2095,24 +2097,24 @@ namespace MacMBoxExport
                         return;
                     }
 
-                    // Integer division, so the step is truncated. With 3 files each step is 33 and
-                    // the bar reaches 99 before OnExportComplete sets it to 100. With more than
-                    // 100 files the step is 0 and the bar stays empty until completion.
-                    ProgressValue = 100 / inputListFin.Count;
+                    // The step is a fraction, so the bar moves with every file even when more
+                    // than 100 are exported.
+                    ProgressValue = 100.0 / inputListFin.Count;
 
                     //Counter of converted files
                     iTotFilesConverted = 0;
 
                     DateTime now = DateTime.Now;
-                    // Takes the sixteenth entry of the current culture's date/time formats. It
-                    // names the PST file and its display name here, and the run folder in
-                    // NextButtonClick, so it follows the machine's locale.
-                    string date = now.GetDateTimeFormats()[15];
+                    // The date in a fixed pattern with no slashes, whatever the machine's locale.
+                    // It names the PST file and its display name here, and the run folder in
+                    // NextButtonClick.
+                    string date = now.ToString("yyyy-MM-dd h:mm tt", System.Globalization.CultureInfo.InvariantCulture);
 
                     string strTempDesPath = strDestFilePath;
 
                     Aspose.Email.Storage.Pst.FolderInfo account = null;
                     Aspose.Email.Storage.Pst.FolderInfo foundAccount = null;
+                    Aspose.Email.Storage.Pst.PersonalStorage personalstore = null;
 
                     if (iExportType == (int)ExportType.PST)
                     {
@@ -2139,7 +2141,7 @@ namespace MacMBoxExport
                         } 
                         try
                         {
-                            var personalstore = Aspose.Email.Storage.Pst.PersonalStorage.Create(strPSTPath, Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
+                            personalstore = Aspose.Email.Storage.Pst.PersonalStorage.Create(strPSTPath, Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
 
                             account = personalstore.RootFolder;
                             foundAccount = account;
@@ -2373,15 +2375,16 @@ namespace MacMBoxExport
                                         if (File.Exists(desc))
                                         {
                                             StreamReader sr = new StreamReader(desc, Encoding.UTF8);
+                                            string strBodyRtf = sr.ReadToEnd();
+                                            sr.Close();
                                             // The message is built from the template file
                                             // "Sample.msg", resolved against the process's working
                                             // directory.
                                             var message = Aspose.Email.Mapi.MapiMessage.FromFile("Sample.msg");
 
-                                            message.BodyRtf = sr.ReadToEnd();
+                                            message.BodyRtf = strBodyRtf;
                                             message.Subject = strDestFileName;
                                             message.SetMessageFlags(Aspose.Email.Mapi.MapiMessageFlags.MSGFLAG_SUBMIT);
-                                            sr.Close();
                                             // The temporary message is named by the display
                                             // counter, for example "3.msg", so names do not
                                             // collide within one run.
@@ -3389,6 +3392,11 @@ namespace MacMBoxExport
                     }
 
                 } 
+                // The PST is released once every file is in it.
+                if (personalstore != null)
+                {
+                    personalstore.Dispose();
+                }
                 BeginInvokeOnMainThread(delegate { UpdateExportStatus(); });
                 
                  // The log records the last run folder assigned, which may be the fallback parent
@@ -3827,7 +3835,7 @@ namespace MacMBoxExport
                     Tab2StopFlag = 0;
                     // Going back clears the tree. The next visit to tab 2 rescans the input list
                     // from scratch.
-                    nodeTree.NodeList.Clear();
+                    lock (nodeTree) nodeTree.NodeList.Clear();
                     Tab2OutlineView.ReloadData();
                     return;
                 }
@@ -4149,7 +4157,7 @@ namespace MacMBoxExport
                     StopFlag = false;
 
                     DateTime now = DateTime.Now;
-                    string date = now.GetDateTimeFormats()[15];
+                    string date = now.ToString("yyyy-MM-dd h:mm tt", System.Globalization.CultureInfo.InvariantCulture);
                     // Each export goes into a new folder named by date under the chosen
                     // destination. If that folder cannot be created, output goes straight into the
                     // chosen folder.

@@ -68,12 +68,14 @@ namespace MacMBoxExport.Tests
             session.MakeOdt("docs/sub/deeper/d.odt", "D");
             File.WriteAllText(session.Input + "/docs/empty.odt", "");
             File.WriteAllText(session.Input + "/docs/x.txt", "x");
+            session.MakeOdt("more/sub/e.odt", "E");
             string strSingle = session.MakeOdt("single/a.odt", "A");
-            session.Scan(new[] { strSingle }, new[] { session.Input + "/docs" });
-            session.Run("expand Tab2OutlineView " + session.RowOf("sub"));
+            session.Scan(new[] { strSingle }, new[] { session.Input + "/docs", session.Input + "/more" });
+            session.Run("expand Tab2OutlineView 4");
+            session.Run("expand Tab2OutlineView 8");
             string[] rows = session.Screen.Split('\n').Select(x => x.Trim()).Where(x => x.Length > 0 && char.IsDigit(x[0])).ToArray();
             Assert.Equal(new[] { "0 [x] Root", "1   [x] " + strSingle, "2   [x] " + session.Input + "/docs", "3     [x] b.odt",
-                "4     [x] sub", "5       [x] c.ott", "6       [x] deeper" }, rows);
+                "4     [x] sub", "5       [x] c.ott", "6       [x] deeper", "7   [x] " + session.Input + "/more", "8     [x] sub", "9       [x] e.odt" }, rows);
             Assert.Equal("NextButton: (Next)", session.Line("NextButton"));
         }
 
@@ -111,18 +113,18 @@ namespace MacMBoxExport.Tests
         {
             var session = new ProgramSession();
             session.MakeOdt("docs/b.odt", "B");
-            session.MakeOdt("docs/sub/c.odt", "C");
-            session.MakeOdt("docs/sub/d.odt", "D");
+            session.MakeOdt("docs/mydocs/c.odt", "C");
+            session.MakeOdt("docs/mydocs/d.odt", "D");
             string strSingle = session.MakeOdt("e.odt", "E");
             session.Scan(new[] { strSingle }, new[] { session.Input + "/docs" });
-            session.Run("expand Tab2OutlineView " + session.RowOf("sub"));
+            session.Run("expand Tab2OutlineView " + session.RowOf("mydocs"));
             session.Run("click Tab2OutlineView " + session.RowOf("c.odt"));
-            Assert.Contains("[-] sub", session.Screen);
+            Assert.Contains("[-] mydocs", session.Screen);
             Assert.Contains("2   [-] " + session.Input + "/docs", session.Screen);
             Assert.Contains("0 [-] Root", session.Screen);
             session.Run("click Next");
-            Assert.Equal(new[] { strSingle, session.Input + "/docs/b.odt", session.Input + "/docs/sub/d.odt" }, session.Controller.inputListFin);
-            Assert.Equal(new[] { "in", "docs", "docs/sub" }, session.Controller.inputListFinRoot);
+            Assert.Equal(new[] { strSingle, session.Input + "/docs/b.odt", session.Input + "/docs/mydocs/d.odt" }, session.Controller.inputListFin);
+            Assert.Equal(new[] { "in", "docs", "docs/mydocs" }, session.Controller.inputListFinRoot);
             Assert.Equal("TabView: tab 3 Options", session.Line("TabView"));
 
             session.Run("click Back");

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using MsgStorage = MsgReader.Outlook.Storage;
@@ -49,12 +50,24 @@ namespace MacMBoxExport.Tests
             string strOut = Path.GetFullPath(session.Input + "/../out");
             foreach (DateTime time in new[] { DateTime.Now, DateTime.Now.AddMinutes(1) })
             {
-                string strDate = time.GetDateTimeFormats()[15];
+                string strDate = time.ToString("yyyy-MM-dd h:mm tt", CultureInfo.InvariantCulture);
                 Directory.CreateDirectory(strOut + "/" + strDate);
                 File.WriteAllText(strOut + "/" + strDate + "/TalsaTix_" + strDate + ".pst", "old");
             }
-            session.ExportTo("PST", strOut);
+            //A locale whose date formats hold slashes names the folder and the PST all the same
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("it-IT");
+            try
+            {
+                session.ExportTo("PST", strOut);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+                CultureInfo.DefaultThreadCurrentCulture = null;
+            }
             string strPst = Directory.GetFiles(strOut, "*_1.pst", SearchOption.AllDirectories).Single();
+            Assert.Equal(strOut, Path.GetDirectoryName(Path.GetDirectoryName(strPst)));
             Assert.Equal(new[] { strPst.Replace("_1.pst", ".pst"), strPst }, Directory.GetFileSystemEntries(Path.GetDirectoryName(strPst), "*", SearchOption.AllDirectories).OrderBy(x => x.Length));
             Assert.Contains("Yes | Complete", session.Screen);
 

@@ -33,20 +33,27 @@ namespace MacMBoxExport.Tests
             var a = Add(top, Folder("a", 2));
             var b = Add(a, Folder("b", 2));
 
-            Node node = root;
+            Node node = top;
             int iLevel = 0;
             Assert.Equal(1, controller.FindNode(ref node, "/r", "/r/a/b/x.odt", ref iLevel));
             Assert.Same(b, node);
             Assert.Equal(2, iLevel);
 
-            node = root;
+            node = top;
             Assert.Equal(1, controller.FindNode(ref node, "/r", "/r/a/c/x.odt", ref iLevel));
             Assert.Same(a, node);
             Assert.Equal(1, iLevel);
 
-            node = root;
+            node = top;
             Assert.Equal(0, controller.FindNode(ref node, "/r", "/r/z/x.odt", ref iLevel));
             Assert.Equal(0, iLevel);
+
+            //A folder of the same name deeper down or in another branch is not the path
+            node = top;
+            Assert.Equal(0, controller.FindNode(ref node, "/r", "/r/b/x.odt", ref iLevel));
+            node = top;
+            Assert.Equal(1, controller.FindNode(ref node, "/r", "/r/a/a/x.odt", ref iLevel));
+            Assert.Equal(1, iLevel);
         }
 
         [Fact]

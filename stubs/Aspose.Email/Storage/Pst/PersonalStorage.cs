@@ -13,7 +13,7 @@ namespace Aspose.Email.Storage.Pst
 {
 	public enum FileFormatVersion { Ansi, Unicode }
 
-	public class PersonalStorage
+	public class PersonalStorage : IDisposable
 	{
 		public FolderInfo RootFolder { get; }
 		public MessageStore Store { get; }
@@ -27,6 +27,9 @@ namespace Aspose.Email.Storage.Pst
 				FolderInfo.WriteText(root, "Format", version.ToString());
 			return new PersonalStorage(path);
 		}
+
+		// Releases the store; every call has already written through, so nothing is left open.
+		public void Dispose() { }
 	}
 
 	public class MessageStore
