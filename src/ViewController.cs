@@ -1464,9 +1464,9 @@ namespace MacMBoxExport
                     }
                     else if (node.State == (int)TreeViewItemState.On)
                     {
-                        // Only nodes whose itemFlag is 2 are collected. FullName and RootName are
+                        // Only file nodes, whose itemFlag is On, are collected. FullName and RootName are
                         // added as a pair, which keeps inputListFin and inputListFinRoot aligned.
-                        if (node.itemFlag == 2)
+                        if (node.itemFlag == (int)TreeViewItemState.On)
                         {
                             inputListFin.Add(node.FullName);
                             inputListFinRoot.Add(node.RootName);
@@ -1477,7 +1477,7 @@ namespace MacMBoxExport
                 {
                     if (node.State == (int)TreeViewItemState.On)
                     {
-                        if (node.itemFlag == 2)
+                        if (node.itemFlag == (int)TreeViewItemState.On)
                         {
                             inputListFin.Add(node.FullName);
                             inputListFinRoot.Add(node.RootName);                            
@@ -1676,8 +1676,8 @@ namespace MacMBoxExport
                 }
 
                 
-                // 1000 is the first button's return code, so choosing "Ok" opens the log file.
-                if (iAlertResult == (nint)1000)
+                // Choosing "Ok", the first button, opens the log file.
+                if (iAlertResult == (int)NSAlertButtonReturn.First)
                 {
 
                     String strLogFilePathToOpen = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop);
@@ -4250,9 +4250,9 @@ namespace MacMBoxExport
                     alert.AddButton("Ok");
                     alert.AddButton("Cancel");
 
-                    // 1000 is the "Ok" button. The flag is read between files, so the file in
+                    // The first button is "Ok". The flag is read between files, so the file in
                     // progress finishes first.
-                    if (alert.RunModal() == 1000)
+                    if (alert.RunModal() == (int)NSAlertButtonReturn.First)
                     {
                         StopFlag = true;
                     }
@@ -4488,9 +4488,9 @@ namespace MacMBoxExport
             alert.AddButton("Ok");
             alert.AddButton("Cancel");
 
-            // 1000 is the "Ok" button. The scan loop reads the flag before each entry and each
+            // The first button is "Ok". The scan loop reads the flag before each entry and each
             // file.
-            if (alert.RunModal() == 1000)
+            if (alert.RunModal() == (int)NSAlertButtonReturn.First)
             {
                 Tab2StopFlag = 1;
             }
