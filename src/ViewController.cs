@@ -545,7 +545,7 @@ namespace MacMBoxExport
             try{
 
                 //Declaration of tree datastructure 
-                nodeTree = new Node("Root", "Root", " ", (long)101, (long)0, 0, 0);
+                nodeTree = new Node("Root", "Root", " ", 101, 0, 0, 0);
                 // Root node state starts checked, so a fresh scan selects everything by default.
                 nodeTree.Parent = null;
 
@@ -762,9 +762,9 @@ namespace MacMBoxExport
                 iTotFilesSelected = 0;
                 //Initializing Node Parameters
 
-                long nParentID = (long)102;
-                long nPrevCounter = (long)101;
-                long nChildCounter = (long)0;
+                long nParentID = 102;
+                long nPrevCounter = 101;
+                long nChildCounter = 0;
 
                 foreach (var file in inputList)
                 {
@@ -948,7 +948,6 @@ namespace MacMBoxExport
 
                                 string TestStr1 = "";
                                 string strTemp1 = "";
-                                string strTemp2 = a;
                                 string strRootDir = strdir;
 
                                 // Finds the selected folder's own name for building the relative
@@ -971,10 +970,10 @@ namespace MacMBoxExport
                                 // name. For example, strdir "/u/docs" and file "/u/docs/x/y.odt"
                                 // give strTemp1 "docs" and TestStr1 "docs/x". This value is stored
                                 // on the node and later becomes the destination subfolder.
-                                int secondIndex = strTemp2.LastIndexOf("/", StringComparison.Ordinal);
+                                int secondIndex = a.LastIndexOf("/", StringComparison.Ordinal);
                                 if (secondIndex != -1)
                                 {
-                                    TestStr1 = strTemp2.Substring(0, secondIndex);
+                                    TestStr1 = a.Substring(0, secondIndex);
                                     // The selected folder's name starts right after the last
                                     // slash of the selected path, whatever the deeper folders
                                     // are named.
@@ -1120,12 +1119,11 @@ namespace MacMBoxExport
             try{
 
                 //Extracting Sub Dir from main list
-                int Length = root.Length;
 
                 // Strips the root and the slash after it, then splits the rest. For example, root
                 // "/u/docs" and file "/u/docs/x/y.odt" give "x/y.odt", which becomes
                 // {"x","y.odt"}. The last element is always the file name.
-                string Strtemp = file.Remove(0, Length + 1);
+                string Strtemp = file.Remove(0, root.Length + 1);
 
                 string[] dirtree = Strtemp.Split('/');
 
@@ -2082,8 +2080,7 @@ namespace MacMBoxExport
             try
             {
                 //Export type for log file 
-                string strTempString = GetExportTypeString(iExportType);
-                string strExportType = strTempString;
+                string strExportType = GetExportTypeString(iExportType);
 
                 Log.WriteLog("Saving Type : " + strExportType);
                 Log.WriteLog("\n");
@@ -2159,7 +2156,7 @@ namespace MacMBoxExport
 
                     }
 
-                    foreach (var files in inputListFin)
+                    foreach (var strFile in inputListFin)
                     {
                         try
                         {
@@ -2175,7 +2172,6 @@ namespace MacMBoxExport
                             break;
                         }
 
-                        string strFile = files;
                         // strDestFilePath is reset to the run folder every iteration, so no
                         // per-file change carries over to the next file.
                         strDestFilePath = strTempDesPath;
@@ -3373,7 +3369,7 @@ namespace MacMBoxExport
 
                         
                         BeginInvokeOnMainThread(delegate { UpdateProgressBar(); });
-                        Log.WriteLog("File Name: "+ files);
+                        Log.WriteLog("File Name: "+ strFile);
                         // If the insert at the top of the loop did not happen, this index is out
                         // of range and the outer handler runs.
                         Log.WriteLog("File Converted : " + FileConversionFlag[iFileCount]);
