@@ -80,7 +80,7 @@ namespace MacMBoxExport
                
 
         private int iExportType = 0;
-        private Int32 iFileCountForDispaly = 0;
+        private Int32 iFileCountForDisplay = 0;
 
         //Variable to save path where export files would be saved
         private string strDestFilePath;
@@ -481,7 +481,7 @@ namespace MacMBoxExport
                 iExportType = 0;
 
                 //Initilize file count to display
-                iFileCountForDispaly = 0;
+                iFileCountForDisplay = 0;
 
                 //Initilize Intermediate progress bar
                 IntermediateProgress = 0;
@@ -688,7 +688,7 @@ namespace MacMBoxExport
                     // BackgroundWorker thread.
                     this.BeginInvokeOnMainThread(delegate { ShowAlert(); });
                     this.BeginInvokeOnMainThread(delegate { Tab2StopBusyCursor(); });
-                    this.BeginInvokeOnMainThread(delegate { Tab2UIStatusUpdatePostOLMScan(); });
+                    this.BeginInvokeOnMainThread(delegate { Tab2UIStatusUpdatePostScan(); });
                     return;
                 }
 
@@ -696,7 +696,7 @@ namespace MacMBoxExport
                 {
                     this.BeginInvokeOnMainThread(delegate { ShowAlertNoValidInput(); });
                     this.BeginInvokeOnMainThread(delegate { Tab2StopBusyCursor(); });
-                    this.BeginInvokeOnMainThread(delegate { Tab2UIStatusUpdatePostOLMScan(); });
+                    this.BeginInvokeOnMainThread(delegate { Tab2UIStatusUpdatePostScan(); });
                     return;
                 }
 
@@ -707,13 +707,13 @@ namespace MacMBoxExport
                     // Next is enabled only when the scan found at least one file. Error paths
                     // leave it disabled.
                     this.BeginInvokeOnMainThread(delegate { EnableNextButton(); });
-                    this.BeginInvokeOnMainThread(delegate { Tab2UIStatusUpdatePostOLMScan(); });
+                    this.BeginInvokeOnMainThread(delegate { Tab2UIStatusUpdatePostScan(); });
                 }
             }
             catch (Exception x)
             {
                 this.BeginInvokeOnMainThread(delegate { Tab2StopBusyCursor(); });
-                this.BeginInvokeOnMainThread(delegate { Tab2UIStatusUpdatePostOLMScan(); });
+                this.BeginInvokeOnMainThread(delegate { Tab2UIStatusUpdatePostScan(); });
                 string strExp1 = string.Format ("{0} exception caught", x);
                 Log.WriteErrorLog(" " + strExp1 + " in VC.bkThreadTab1Next_DoWork func");
             }
@@ -816,11 +816,11 @@ namespace MacMBoxExport
                         Node rootDirNode = n;
 
                         //Iterating over all the files in subdir
-                        foreach (var a in files)
+                        foreach (var strFilePath in files)
                         {
                             try
                             {
-                                Tab2StatusUpdateStr = a;
+                                Tab2StatusUpdateStr = strFilePath;
                                 // The file name is copied into a field and shown later on the main
                                 // thread, so the label may show a later file than the one that
                                 // queued the update.
@@ -833,15 +833,15 @@ namespace MacMBoxExport
 
                                 // The extension test is case-insensitive and looks anywhere in the
                                 // path. The zero-length check below still drops empty files.
-                                int a1 = a.LastIndexOf(".odt", StringComparison.OrdinalIgnoreCase);
-                                int a2 = a.LastIndexOf(".ott", StringComparison.OrdinalIgnoreCase);
+                                int iOdtIndex = strFilePath.LastIndexOf(".odt", StringComparison.OrdinalIgnoreCase);
+                                int iOttIndex = strFilePath.LastIndexOf(".ott", StringComparison.OrdinalIgnoreCase);
 
-                                if (a1 == -1 && a2 == -1)
+                                if (iOdtIndex == -1 && iOttIndex == -1)
                                 {
                                     continue;
                                 }
 
-                                System.IO.FileInfo lObjFileInfo = new System.IO.FileInfo(a);
+                                System.IO.FileInfo lObjFileInfo = new System.IO.FileInfo(strFilePath);
                                 // Empty files are left out of the tree, so they never reach
                                 // conversion.
                                 if (lObjFileInfo.Length <= 0)
@@ -849,15 +849,15 @@ namespace MacMBoxExport
                                     continue;
                                 }
 
-                                Node Ind_Node = rootDirNode;
+                                Node foundNode = rootDirNode;
 
                                 // Searching if folder exists below the selected folder
                                 
                                 int foundLevel = 0;
-                                int found = FindNode(ref Ind_Node, strdir, a, ref foundLevel);
+                                int found = FindNode(ref foundNode, strdir, strFilePath, ref foundLevel);
                                 Node currUserNode = n;
 
-                                string[] subdirtree = getSubDirInfo(strdir, a);
+                                string[] subdirtree = getSubDirInfo(strdir, strFilePath);
                                 if (subdirtree == null)
                                 {
                                     return 1;
@@ -870,7 +870,7 @@ namespace MacMBoxExport
                                 {  
                                     //Resetting the Child Counter to the counter of the selected directory
                                     nChildCounter = nParentChildCounter;
-                                    n = Ind_Node;
+                                    n = foundNode;
                                     currUserNode = n;
 
                                     //Populating the missing levels below the found folder
@@ -888,7 +888,7 @@ namespace MacMBoxExport
                                                 InformativeText="Memory allocation error during dir 2 Tree creation."
                                             };
                                             alert2.RunModal();
-                                            Log.WriteErrorLog("FileInfo1: " + strdir +"FileInfo2: "+ a + " Memory allocation error in VC.FDFT202");
+                                            Log.WriteErrorLog("FileInfo1: " + strdir +"FileInfo2: "+ strFilePath + " Memory allocation error in VC.FDFT202");
                                             return 1;
                                         }
 
@@ -929,7 +929,7 @@ namespace MacMBoxExport
                                                 MessageText="Memory Error"
                                             };
                                             alert2.RunModal();
-                                            Log.WriteErrorLog("FileInfo1: " + strdir + "FileInfo2: " + a + " Memory allocation error in VC.FDFT203");
+                                            Log.WriteErrorLog("FileInfo1: " + strdir + "FileInfo2: " + strFilePath + " Memory allocation error in VC.FDFT203");
                                             return 1;
                                         }
 
@@ -946,8 +946,8 @@ namespace MacMBoxExport
                                  
                                 iTotFoldersCountInOST = 1;
 
-                                string TestStr1 = "";
-                                string strTemp1 = "";
+                                string strRelativePath = "";
+                                string strSelectedFolderName = "";
                                 string strRootDir = strdir;
 
                                 // Finds the selected folder's own name for building the relative
@@ -963,28 +963,28 @@ namespace MacMBoxExport
 
                                 if (firstIndex != -1)
                                 {
-                                    //strTemp1 represents the name of the selected folder
-                                    strTemp1 = strRootDir.Substring(firstIndex + 1);
+                                    //strSelectedFolderName represents the name of the selected folder
+                                    strSelectedFolderName = strRootDir.Substring(firstIndex + 1);
                                 }
                                 // Computes the output subpath that starts at the selected folder's
                                 // name. For example, strdir "/u/docs" and file "/u/docs/x/y.odt"
-                                // give strTemp1 "docs" and TestStr1 "docs/x". This value is stored
+                                // give strSelectedFolderName "docs" and strRelativePath "docs/x". This value is stored
                                 // on the node and later becomes the destination subfolder.
-                                int secondIndex = a.LastIndexOf("/", StringComparison.Ordinal);
+                                int secondIndex = strFilePath.LastIndexOf("/", StringComparison.Ordinal);
                                 if (secondIndex != -1)
                                 {
-                                    TestStr1 = a.Substring(0, secondIndex);
+                                    strRelativePath = strFilePath.Substring(0, secondIndex);
                                     // The selected folder's name starts right after the last
                                     // slash of the selected path, whatever the deeper folders
                                     // are named.
                                     secondIndex = firstIndex + 1;
-                                    TestStr1 = TestStr1.Substring(secondIndex);
+                                    strRelativePath = strRelativePath.Substring(secondIndex);
                                 }
 
-                                Node n3 = new Node(new FileInfo(a).Name, a, TestStr1, nParentID, nChildCounter, (int)TreeViewItemState.On, 0);
+                                Node fileNode = new Node(new FileInfo(strFilePath).Name, strFilePath, strRelativePath, nParentID, nChildCounter, (int)TreeViewItemState.On, 0);
 
 
-                                if (n3 == null)
+                                if (fileNode == null)
                                 {
                                     var alert2 = new NSAlert()
                                     {
@@ -999,9 +999,9 @@ namespace MacMBoxExport
                                 }
 
                                 iTotFilesSelected++;
-                                n3.State = (int)TreeViewItemState.On;
-                                n3.Parent = currUserNode;
-                                lock (nodeTree) currUserNode.NodeList.Add(n3);
+                                fileNode.State = (int)TreeViewItemState.On;
+                                fileNode.Parent = currUserNode;
+                                lock (nodeTree) currUserNode.NodeList.Add(fileNode);
 
                                 // Refreshes after every added file so the tree grows visibly while
                                 // scanning.
@@ -1036,7 +1036,7 @@ namespace MacMBoxExport
                         }
                         iTotFoldersCountInOST = 1;
 
-                        string TestStr1 = "";
+                        string strRelativePath = "";
 
                         // For a single file the relative path is just its parent folder's name.
                         // For example, "/u/docs/a.odt" gives "docs".
@@ -1044,18 +1044,18 @@ namespace MacMBoxExport
 
                         if (firstIndex != -1)
                         {
-                            //TestStr1 represents the name of the parent folder
-                            TestStr1 = file.Substring(0, firstIndex);                          
-                            firstIndex = TestStr1.LastIndexOf("/", StringComparison.Ordinal);
+                            //strRelativePath represents the name of the parent folder
+                            strRelativePath = file.Substring(0, firstIndex);                          
+                            firstIndex = strRelativePath.LastIndexOf("/", StringComparison.Ordinal);
 
                             if (firstIndex != -1)                               
                             {
-                                TestStr1 = TestStr1.Substring(firstIndex + 1);
+                                strRelativePath = strRelativePath.Substring(firstIndex + 1);
                             }
                         }
 
-                        Node n3 = new Node(file, file, TestStr1, nParentID, nPrevCounter, (int)TreeViewItemState.On, 0);
-                        if (n3 == null)
+                        Node fileNode = new Node(file, file, strRelativePath, nParentID, nPrevCounter, (int)TreeViewItemState.On, 0);
+                        if (fileNode == null)
                         {
                             var alert2 = new NSAlert()
                             {
@@ -1068,9 +1068,9 @@ namespace MacMBoxExport
                             Log.WriteErrorLog(" Memory allocation error in VC.FDFT206");
                             return 1;
                         }
-                        n3.State = (int)TreeViewItemState.On;
-                        n3.Parent = nodeTree;
-                        lock (nodeTree) nodeTree.NodeList.Add(n3);
+                        fileNode.State = (int)TreeViewItemState.On;
+                        fileNode.Parent = nodeTree;
+                        lock (nodeTree) nodeTree.NodeList.Add(fileNode);
                         // Only single-file entries add to TotFolderCountList.
                         TotFolderCountList.Add(iTotFoldersCountInOST);
 
@@ -1138,11 +1138,11 @@ namespace MacMBoxExport
 
         /*******************************************************
         * 
-        *  Function Name -  Tab2UIStatusUpdatePostOLMScan
+        *  Function Name -  Tab2UIStatusUpdatePostScan
         *  Description   - update of status display in tab 2 post complete, if stop button is pressed     
         ********************************************************/
 
-        public void Tab2UIStatusUpdatePostOLMScan()
+        public void Tab2UIStatusUpdatePostScan()
         {
             try{
                 if (this.Tab2StopFlag == 1)
@@ -1159,7 +1159,7 @@ namespace MacMBoxExport
             }
             catch(Exception x){
                 string strExp1 = string.Format ("{0} exception caught", x);
-                Log.WriteErrorLog(" " + strExp1 + " in VC.Tab2UIStatusUpdatePostOLMScan func");
+                Log.WriteErrorLog(" " + strExp1 + " in VC.Tab2UIStatusUpdatePostScan func");
             }
         }
 
@@ -1540,7 +1540,7 @@ namespace MacMBoxExport
                 
             Tab4DataSourceObj.Tab4TableList.Clear();
             
-            for (int i = 0; i < iFileCountForDispaly; i++)
+            for (int i = 0; i < iFileCountForDisplay; i++)
             {
                 // Rows are added only where all three lists already have an entry for the index,
                 // which guards against refreshes queued before the inserts.
@@ -1553,7 +1553,7 @@ namespace MacMBoxExport
             this.Tab4Table.Delegate = new Tab4TableDelegate(Tab4DataSourceObj);
             this.Tab4Table.ReloadData();
             //Ensure that last converted file is visible
-            this.Tab4Table.ScrollRowToVisible(iFileCountForDispaly-1);
+            this.Tab4Table.ScrollRowToVisible(iFileCountForDisplay-1);
 
 
             Tab4FileCount.DoubleValue = iFileCount;
@@ -1977,12 +1977,12 @@ namespace MacMBoxExport
             FirstProgressBar.Hidden = true;
         }
 
-        public void ThreadInitializaion()
+        public void ThreadInitialization()
         {
             try{
 
                 iFileCount = 0;
-                iFileCountForDispaly = 0;
+                iFileCountForDisplay = 0;
 
                 //Clearing File Count Data Structure
                 TotFilesCountList.Clear();
@@ -2084,7 +2084,7 @@ namespace MacMBoxExport
 
                 Log.WriteLog("Saving Type : " + strExportType);
                 Log.WriteLog("\n");
-                ThreadInitializaion();
+                ThreadInitialization();
                
                 try
                 {
@@ -2177,13 +2177,13 @@ namespace MacMBoxExport
                         strDestFilePath = strTempDesPath;
 
                         //Update file count to display
-                        iFileCountForDispaly++;
+                        iFileCountForDisplay++;
 
                         //Inserting exported status each time a file is exported.
                         ExportedStatusList.Insert(iFileCount, "in progress");
                         FileConversionFlag.Insert(iFileCount, " ");
 
-                        Tab4FilesCountStatusUpdateStr = iFileCountForDispaly.ToString();
+                        Tab4FilesCountStatusUpdateStr = iFileCountForDisplay.ToString();
                         Tab4FilesCountStatusUpdateStr +=  "/";
                         Tab4FilesCountStatusUpdateStr += inputListFin.Count.ToString();
 
@@ -2194,10 +2194,10 @@ namespace MacMBoxExport
                         BeginInvokeOnMainThread(delegate { UpdateExportStatus(); });
 
                         FileInfo sfile = new FileInfo(strFile);
-                        string inputstr2 = sfile.Name;
-                        string file_extension3 = sfile.Extension;
+                        string strInputFileName = sfile.Name;
+                        string strFileExtension = sfile.Extension;
                         // Drops the extension from the name. For example, "a.odt" becomes "a".
-                        string strDestFileName = inputstr2.Remove(inputstr2.Length - file_extension3.Length, file_extension3.Length);
+                        string strDestFileName = strInputFileName.Remove(strInputFileName.Length - strFileExtension.Length, strFileExtension.Length);
                         string strTempFileName ="";
                         string strDestFile = "";
                         string strDestFilePath1 = strDestFilePath;
@@ -2384,7 +2384,7 @@ namespace MacMBoxExport
                                             // The temporary message is named by the display
                                             // counter, for example "3.msg", so names do not
                                             // collide within one run.
-                                            var FinalMessageFile = strDestFilePath1 + "/"+iFileCountForDispaly + ".msg";
+                                            var FinalMessageFile = strDestFilePath1 + "/"+iFileCountForDisplay + ".msg";
                                             strTempPSTPath = FinalMessageFile;
                                             message.Save(FinalMessageFile);
                                             if (File.Exists(FinalMessageFile))
@@ -2392,11 +2392,11 @@ namespace MacMBoxExport
                                                 // The message is reloaded as a MailMessage so that
                                                 // the date and sender can be set before it is
                                                 // converted back to MAPI for the PST.
-                                                var MSG1 = MailMessage.Load(FinalMessageFile);
-                                                MSG1.Date = DateTime.Now;
+                                                var mailMessage = MailMessage.Load(FinalMessageFile);
+                                                mailMessage.Date = DateTime.Now;
                                                 try
                                                 {
-                                                    MSG1.From = strEmail;
+                                                    mailMessage.From = strEmail;
                                                 }
                                                 catch(Exception x)
                                                 {
@@ -2404,10 +2404,10 @@ namespace MacMBoxExport
                                                     Log.WriteErrorLog(" " + strExp1 + " in VC.Thread1301");
                                                     // An address that MailMessage rejects falls back to
                                                     // the default sender.
-                                                    MSG1.From = "noreply@sender.example";
+                                                    mailMessage.From = "noreply@sender.example";
                                                 }
-                                                var MSG2 = Aspose.Email.Mapi.MapiMessage.FromMailMessage(MSG1);
-                                                account.AddMessage(MSG2);
+                                                var mapiMessage = Aspose.Email.Mapi.MapiMessage.FromMailMessage(mailMessage);
+                                                account.AddMessage(mapiMessage);
                                             }
                                             try{
                                             File.Delete(desc);
@@ -2502,26 +2502,26 @@ namespace MacMBoxExport
                                         message.SetMessageFlags(Aspose.Email.Mapi.MapiMessageFlags.MSGFLAG_SUBMIT);
                                         sr.Close();
 
-                                        var FinalMessageFile = strDestFilePath1 + "/" + iFileCountForDispaly + ".msg";
+                                        var FinalMessageFile = strDestFilePath1 + "/" + iFileCountForDisplay + ".msg";
                                         message.Save(FinalMessageFile);
                                         if (File.Exists(FinalMessageFile))
                                         {
-                                            var MSG1 = MailMessage.Load(FinalMessageFile);
-                                            MSG1.Date = DateTime.Now;
+                                            var mailMessage = MailMessage.Load(FinalMessageFile);
+                                            mailMessage.Date = DateTime.Now;
                                             try
                                             {
-                                                MSG1.From = strEmail;
+                                                mailMessage.From = strEmail;
                                             }
                                             catch(Exception x)
                                             {
                                                 string strExp1 = string.Format ("{0} exception caught", x);
                                                 Log.WriteErrorLog(" " + strExp1 + " in VC.Thread1301");
-                                                MSG1.From = "noreply@sender.example";
+                                                mailMessage.From = "noreply@sender.example";
                                             }
                                             // The message is saved under the name chosen earlier
                                             // without overwriting, and the intermediate RTF and
                                             // MSG files are deleted afterwards.
-                                            MSG1.Save(strDestFile, Aspose.Email.SaveOptions.DefaultMsgUnicode);
+                                            mailMessage.Save(strDestFile, Aspose.Email.SaveOptions.DefaultMsgUnicode);
                                         }
                                         try{
                                         File.Delete(desc);
@@ -2596,23 +2596,23 @@ namespace MacMBoxExport
                                         message.Subject = strDestFileName;
                                         message.SetMessageFlags(Aspose.Email.Mapi.MapiMessageFlags.MSGFLAG_SUBMIT);
                                         sr.Close();
-                                        var FinalMessageFile = strDestFilePath1 + "/" + iFileCountForDispaly + ".msg";
+                                        var FinalMessageFile = strDestFilePath1 + "/" + iFileCountForDisplay + ".msg";
                                         message.Save(FinalMessageFile);
                                         if (File.Exists(FinalMessageFile))
                                         {
-                                            var MSG1 = MailMessage.Load(FinalMessageFile);
-                                            MSG1.Date = DateTime.Now;
+                                            var mailMessage = MailMessage.Load(FinalMessageFile);
+                                            mailMessage.Date = DateTime.Now;
                                             try
                                             {
-                                                MSG1.From = strEmail;
+                                                mailMessage.From = strEmail;
                                             }
                                             catch(Exception x)
                                             {
                                                 string strExp1 = string.Format ("{0} exception caught", x);
                                                 Log.WriteErrorLog(" " + strExp1 + " in VC.Thread1301");
-                                                MSG1.From = "noreply@sender.example";
+                                                mailMessage.From = "noreply@sender.example";
                                             }
-                                            MSG1.Save(strDestFile, Aspose.Email.SaveOptions.DefaultEml);
+                                            mailMessage.Save(strDestFile, Aspose.Email.SaveOptions.DefaultEml);
                                         }
                                         try{
                                         File.Delete(desc);
@@ -3347,7 +3347,7 @@ namespace MacMBoxExport
 
                         // Progress equals the step times the number of files handled so far,
                         // including skipped and failed ones.
-                        FileProgress = ProgressValue * iFileCountForDispaly;
+                        FileProgress = ProgressValue * iFileCountForDisplay;
 
                     }
                     catch(Exception x){
@@ -3383,8 +3383,8 @@ namespace MacMBoxExport
                                 Log.WriteErrorLog(" " + strExp1 + " in VC.Thread72");
                         // After an unexpected error, both counters are resynced to the display
                         // count so the next file writes to its own index.
-                        iFileCount = iFileCountForDispaly;
-                        iItemCounter = iFileCountForDispaly;
+                        iFileCount = iFileCountForDisplay;
+                        iItemCounter = iFileCountForDisplay;
                     }
 
                 } 
